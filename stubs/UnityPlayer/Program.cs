@@ -51,8 +51,8 @@ class Program
                 if (!Scenes.press(word[1]))
                 {
                     Console.WriteLine("not on screen: " + word[1]);
+                    Engine.frame();
                 }
-                Engine.frame();
                 break;
             case "key":
                 Engine.key(Enum.Parse<KeyCode>(word[1]));

@@ -318,7 +318,7 @@ public static class Scenes
 
     /// <summary>
     /// A tap on a UI object: pointer down, the frame of the tap where the object is, and pointer up
-    /// with it selected; or the tap and then its button's click.
+    /// with it selected; or the tap and then its button's click; then a frame.
     /// </summary>
     public static bool press(string path)
     {
@@ -339,6 +339,7 @@ public static class Scenes
         {
             go.GetComponent<Button>().onClick.Invoke();
         }
+        Engine.frame();
         return true;
     }
 

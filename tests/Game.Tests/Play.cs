@@ -33,6 +33,12 @@ static class Play
         Engine.run(seconds);
     }
 
+    public static void tile(int index)
+    {
+        Vector3 pos = Camera.main.WorldToScreenPoint(GameObject.Find("Tiles").transform.GetChild(index).position);
+        Engine.tap(pos.x, pos.y);
+    }
+
     public static string text(string path)
     {
         return Scenes.at(path).GetComponent<UnityEngine.UI.Text>().text;
