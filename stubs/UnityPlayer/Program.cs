@@ -66,8 +66,8 @@ class Program
                 Engine.frame();
                 break;
             case "show":
-                Scenes.show();
                 Engine.frame();
+                Scenes.show();
                 break;
             default:
                 Console.WriteLine("unknown command: " + word[0]);
