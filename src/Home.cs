@@ -92,8 +92,8 @@ public class Home : MonoBehaviour {
 					levelMain += int.Parse(sss[0]);
 				}
 				// The leaderboard UI opens whether or not the report succeeds.
-				Social.ReportScore (levelMain, "YOUR_LEADERBOARD_ID", (bool success2) => {
-					((PlayGamesPlatform)Social.Active).ShowLeaderboardUI ("YOUR_LEADERBOARD_ID");
+				Social.ReportScore (levelMain, leaderboardID, (bool success2) => {
+					((PlayGamesPlatform)Social.Active).ShowLeaderboardUI (leaderboardID);
 				});
 			}
 		});

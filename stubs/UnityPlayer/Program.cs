@@ -28,7 +28,7 @@ class Program
             }
             catch (Exception e)
             {
-                Console.WriteLine("error: " + (e.InnerException ?? e));
+                Console.WriteLine("error: " + (e.InnerException ?? e).Message);
             }
         }
     }

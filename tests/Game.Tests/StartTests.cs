@@ -75,11 +75,11 @@ public class StartTests
         Play.load("Home");
         PlayerPrefs.SetInt(Global.KEY_LEVEL, 5);
         Scenes.press("Canvas/Rank");
-        Assert.Contains("play games: score 5 to YOUR_LEADERBOARD_ID", Engine.log);
+        Assert.Contains("play games: score 5 to com.valriro.tower.defense.meme.survival", Engine.log);
         PlayerPrefs.SetString(Global.KEY_SAVE + 27, "12_20_300@@");
         Scenes.press("Canvas/Rank");
-        Assert.Contains("play games: score 17 to YOUR_LEADERBOARD_ID", Engine.log);
-        Assert.Contains("play games: leaderboard YOUR_LEADERBOARD_ID", Engine.log);
+        Assert.Contains("play games: score 17 to com.valriro.tower.defense.meme.survival", Engine.log);
+        Assert.Contains("play games: leaderboard com.valriro.tower.defense.meme.survival", Engine.log);
         Assert.IsType<PlayGamesPlatform>(Social.Active);
     }
 
