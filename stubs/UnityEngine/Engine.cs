@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public class Call
+        internal class Call
         {
             public MonoBehaviour owner;
             public string method;

@@ -104,11 +104,6 @@ namespace UnityEngine
         {
             get { return new Color(1, 0.92f, 0.016f); }
         }
-
-        public override string ToString()
-        {
-            return this.Equals(white) ? "white" : this.Equals(black) ? "black" : this.Equals(yellow) ? "yellow" : string.Format("({0}, {1}, {2})", r, g, b);
-        }
     }
 
     public enum KeyCode
@@ -208,8 +203,6 @@ namespace UnityEngine
     // A box of the transform's scale round its position.
     public class Collider : Component
     {
-        public bool enabled = true;
-
         internal bool hitBy(Vector3 origin, Vector3 direction)
         {
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
@@ -253,7 +246,7 @@ namespace UnityEngine
                 return;
             }
             Collider c = t.GetComponent<Collider>();
-            if (c != null && c.enabled && c.hitBy(origin, direction))
+            if (c != null && c.hitBy(origin, direction))
             {
                 hits.Add(new RaycastHit { collider = c });
             }

@@ -127,7 +127,7 @@ public static class Scenes
 
     static GameObject camera()
     {
-        GameObject go = node("Main Camera", null, 14);
+        GameObject go = node("Main Camera");
         go.transform.position = new Vector3(14, 20, 0);
         go.AddComponent<Camera>().orthographicSize = 8;
         go.AddComponent<Bloom>().enabled = false;
