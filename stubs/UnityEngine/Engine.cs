@@ -150,7 +150,7 @@ namespace UnityEngine
             {
                 if (c.at <= time && invokes.Remove(c) && !c.owner.destroyed)
                 {
-                    c.owner.GetType().GetMethod(c.method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(c.owner, null);
+                    c.owner.send(c.method);
                 }
             }
 

@@ -14,17 +14,11 @@ public class EndTests
         Assert.True(done());
     }
 
-    static void build(int tile)
-    {
-        Play.tile(tile);
-        Scenes.press("Canvas/pnTower/Slot1");
-    }
-
     [Fact]
     public void WavesFromTheSecondOnAreSavedAndResumed()
     {
         Play.load("Main", 1);
-        build(24);
+        Play.build(1);
         until(() => Global.sCurWave == 1, 40);
         Assert.Equal(string.Empty, PlayerPrefs.GetString("save1"));
         until(() => PlayerPrefs.GetString("save1") != string.Empty, 10);
@@ -105,7 +99,7 @@ public class EndTests
         PlayerPrefs.SetInt(Global.KEY_LEVEL, 1);
         foreach (int tile in new[] { 24, 23, 22, 21 })
         {
-            build(tile);
+            Play.build(1, tile);
         }
         until(() => Global.sIsWin, 120);
         Assert.Equal("VICTORY", Play.text("Canvas/Alert"));

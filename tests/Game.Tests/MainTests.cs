@@ -14,14 +14,6 @@ public class MainTests
         return ValriroUtil.Listchild(GameObject.Find("Enemy")).Find(e => !before.Contains(e));
     }
 
-    static GameObject build(int slot, int tile = 24)
-    {
-        Play.tile(tile);
-        Scenes.press("Canvas/pnTower/Slot" + slot);
-        Transform t = GameObject.Find("Tiles").transform.GetChild(tile);
-        return t.childCount > 0 ? t.GetChild(0).gameObject : null;
-    }
-
     [Fact]
     public void LevelStartsWithItsMapCoinsLocksLightAndQuality()
     {
@@ -92,9 +84,9 @@ public class MainTests
         Assert.Contains("sound gBuildSuccess", Engine.log);
         Assert.Single(ValriroUtil.Listchild(GameObject.Find("Sparks")));
 
-        Assert.Null(build(5, 23));
+        Assert.Null(Play.build(5, 23));
         Global.sPrice = 40;
-        Assert.Null(build(1, 22));
+        Assert.Null(Play.build(1, 22));
         Assert.Equal(2, Engine.log.FindAll(l => l == "sound gError").Count);
         Assert.Equal("40", Play.text("Canvas/pnTop/Coins/Value"));
     }
@@ -103,7 +95,7 @@ public class MainTests
     public void TowerOptionsShowLevelPricesAndMax()
     {
         Play.load("Main", 1);
-        GameObject tower = build(1);
+        GameObject tower = Play.build(1);
         Play.tile(24);
         Play.tile(24);
         Assert.True(tower.transform.GetChild(1).GetComponent<MeshRenderer>().enabled);
@@ -115,7 +107,7 @@ public class MainTests
         Assert.Equal("LEVEL 2", Play.text("Canvas/pnTowerOption/Level"));
         Assert.Equal("$57", Play.text("Canvas/pnTowerOption/Sell/PriceBg/Price"));
 
-        build(0, 23);
+        Play.build(0, 23);
         Play.tile(23);
         Play.tile(23);
         Assert.Equal("MAX", Play.text("Canvas/pnTowerOption/Level"));
@@ -128,7 +120,7 @@ public class MainTests
         Play.load("Main", 1);
         PlayerPrefs.SetInt(Global.KEY_LEVEL, 3);
         Play.open("Main");
-        build(1);
+        Play.build(1);
         Play.tile(24);
         Play.tile(24);
         Scenes.press("Canvas/pnTowerOption/Upgrade");
@@ -146,7 +138,7 @@ public class MainTests
         Assert.Contains("sound gCoin", Engine.log);
 
         Global.sPrice = 500;
-        build(2);
+        Play.build(2);
         Assert.True(Scenes.at("MainSound/Tesla").activeSelf);
         Play.tile(24);
         Play.tile(24);
@@ -160,7 +152,7 @@ public class MainTests
         Play.load("Main", 1);
         GameObject near = spawn(1, 0, 21);
         GameObject far = spawn(1, 1, 2);
-        build(1);
+        Play.build(1);
         Play.run(0.55f);
         Assert.Equal(80, near.GetComponent<EnemyMeme>().mModel.curHeath);
         Assert.Equal(100, far.GetComponent<EnemyMeme>().mModel.curHeath);

@@ -39,6 +39,17 @@ static class Play
         Engine.tap(pos.x, pos.y);
     }
 
+    /// <summary>
+    /// Taps a tile and the tower slot; the tower built there, or null.
+    /// </summary>
+    public static GameObject build(int slot, int tile = 24)
+    {
+        Play.tile(tile);
+        Scenes.press("Canvas/pnTower/Slot" + slot);
+        Transform t = GameObject.Find("Tiles").transform.GetChild(tile);
+        return t.childCount > 0 ? t.GetChild(0).gameObject : null;
+    }
+
     public static string text(string path)
     {
         return Scenes.at(path).GetComponent<UnityEngine.UI.Text>().text;
