@@ -32,6 +32,7 @@ public class EnemyMeme : MonoBehaviour
             }
         }
         transform.position = pos;
+        AudioManager.Instance.PlayEnemy(model.state);
     }
 
     void Update()

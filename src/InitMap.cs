@@ -426,8 +426,9 @@ public class InitMap : MonoBehaviour
 
     public void intSaveData()
     {
-        // Wave 0 is never saved, so quitting during it starts the level over.
-        if (Global.sCurWave > 0)
+        // Wave 0 is never saved, so quitting during it starts the level over; a won level is not
+        // saved either, so it is not resumed.
+        if (Global.sCurWave > 0 && !Global.sIsWin)
         {
             string data = string.Empty;
             //Wave

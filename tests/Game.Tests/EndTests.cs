@@ -70,6 +70,7 @@ public class EndTests
         Play.load("Main", 2);
         until(() => Global.sCurWave == 2, 90);
         PlayerPrefs.SetString("save2", "kept");
+        Global.sHeath = 1;
         until(() => Scenes.at("Canvas/pnResult").activeSelf, 120);
         Assert.Equal("LOSE", Play.text("Canvas/pnResult/Title/Text"));
         Assert.Equal("Save Me!\n(-300)", Play.text("Canvas/pnResult/Revive/Text"));
@@ -90,6 +91,21 @@ public class EndTests
         Assert.Empty(ValriroUtil.Listchild(GameObject.Find("Enemy")));
         Assert.Equal(1, Time.timeScale);
         Assert.StartsWith(Global.sCurWave + "_20_", PlayerPrefs.GetString("save2"));
+    }
+
+    [Fact]
+    public void ReviveInTheLastWaveWinsAndTheMapThenLoadsFresh()
+    {
+        Play.load("Main", 2);
+        until(() => Scenes.at("Canvas/pnResult").activeSelf, 120);
+        Assert.True(Global.sIsLastEnemy);
+        PlayerPrefs.SetInt(Global.KEY_DIAMOND, 300);
+        Scenes.press("Canvas/pnResult/Revive");
+        Assert.True(Global.sIsWin);
+        Assert.Equal(string.Empty, PlayerPrefs.GetString("save2"));
+        Play.open("Main");
+        Assert.Equal("1/4", Play.text("Canvas/pnTop/Wave/Value"));
+        Assert.Equal(Global.sBonusPlus[1][0], Global.sPrice);
     }
 
     [Fact]

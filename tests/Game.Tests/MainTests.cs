@@ -152,6 +152,7 @@ public class MainTests
         Play.load("Main", 1);
         GameObject near = spawn(1, 0, 21);
         GameObject far = spawn(1, 1, 2);
+        Assert.Single(Engine.log.FindAll(l => l == "sound enemy1"));
         Play.build(1);
         Play.run(0.55f);
         Assert.Equal(80, near.GetComponent<EnemyMeme>().mModel.curHeath);
@@ -166,6 +167,9 @@ public class MainTests
         Assert.False(last.activeSelf);
         Assert.Equal(19, Global.sHeath);
         Assert.Equal("19", Play.text("Canvas/pnTop/Health/Value"));
+        Engine.log.Clear();
+        Play.run(20);
+        Assert.Contains("sound enemy1", Engine.log);
     }
 
     [Fact]
