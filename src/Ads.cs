@@ -67,6 +67,10 @@ public class Ads
 		if(count>=size)
 		{
 			count = 0;
+			if(interstitial != null)
+			{
+				interstitial.Destroy();
+			}
 			interstitial = new InterstitialAd(adUnitId2);
 			AdRequest request = new AdRequest.Builder().Build();
 			interstitial.LoadAd(request);

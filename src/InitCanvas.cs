@@ -40,7 +40,7 @@ public class InitCanvas : MonoBehaviour
         else
         {
             mLight.intensity = 1.5F;
-            GameObject.Find("MainSound").transform.GetChild(3).GetChild(2).gameObject.SetActive(false);
+            GameObject.Find("MainSound").transform.GetChild(3).GetChild(0).gameObject.SetActive(false);
         }
 
         // Both image effects start off, and the chosen quality level turns them back on.

@@ -468,11 +468,11 @@ public class InitMap : MonoBehaviour
         fEnemy.line = enemy.line;
         fEnemy.state = enemy.state;
 
-        // Speed and health come from tables indexed by state, so a restored enemy starts at full
-        // health, not at its saved curHeath.
+        // Speed and health come from tables indexed by state; a new enemy starts at full health and
+        // a restored one at its saved curHeath.
         fEnemy.speed = Global.enemySpeed[fEnemy.state];
         fEnemy.heath = Global.enemyHeath[fEnemy.state];
-        fEnemy.curHeath = fEnemy.heath;
+        fEnemy.curHeath = isEmpty ? fEnemy.heath : enemy.curHeath;
 
         fEnemy.posX = enemy.posX;
         fEnemy.posZ = enemy.posZ;

@@ -67,5 +67,11 @@ namespace GoogleMobileAds.Api
         {
             Engine.print("ads: interstitial shown");
         }
+
+        public void Destroy()
+        {
+            AdLoaded = null;
+            Engine.print("ads: interstitial destroyed");
+        }
     }
 }

@@ -26,7 +26,7 @@ public class EndTests
         Assert.Equal("1_20_150", save[0]);
         Assert.Equal("24_1_1*", save[1]);
 
-        PlayerPrefs.SetString("save1", "2_15_300@24_3_2*@4_1_250_1_6_-2*");
+        PlayerPrefs.SetString("save1", "2_15_300@24_3_2*@4_1_75_1_6_-2*");
         Play.open("Main");
         Assert.Equal("300", Play.text("Canvas/pnTop/Coins/Value"));
         Assert.Equal("15", Play.text("Canvas/pnTop/Health/Value"));
@@ -34,7 +34,7 @@ public class EndTests
         TowerModel tower = GameObject.Find("Tiles").transform.GetChild(24).GetChild(0).GetChild(1).GetComponent<TowerRange>().mModel;
         Assert.Equal((3, 2), (tower.state, tower.level));
         GameObject enemy = ValriroUtil.Listchild(GameObject.Find("Enemy"))[0];
-        Assert.Equal((4, 1), (enemy.GetComponent<EnemyMeme>().mModel.state, enemy.GetComponent<EnemyMeme>().mModel.line));
+        Assert.Equal((4, 1, 75f), (enemy.GetComponent<EnemyMeme>().mModel.state, enemy.GetComponent<EnemyMeme>().mModel.line, enemy.GetComponent<EnemyMeme>().mModel.curHeath));
         Assert.InRange(enemy.transform.position.x, 6f, 6.1f);
         Assert.Equal(-2f, enemy.transform.position.z);
 

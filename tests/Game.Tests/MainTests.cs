@@ -8,7 +8,7 @@ public class MainTests
 {
     static GameObject spawn(int kind, int line, float x)
     {
-        EnemyModel model = new EnemyModel { state = kind, line = line, posX = x, posZ = line == 0 ? 2 : -2 };
+        EnemyModel model = new EnemyModel { state = kind, line = line, curHeath = Global.enemyHeath[kind], posX = x, posZ = line == 0 ? 2 : -2 };
         List<GameObject> before = ValriroUtil.Listchild(GameObject.Find("Enemy"));
         GameObject.Find("Script").GetComponent<InitMap>().initEnemy(model, false);
         return ValriroUtil.Listchild(GameObject.Find("Enemy")).Find(e => !before.Contains(e));
