@@ -36,14 +36,14 @@ public class Home : MonoBehaviour {
 		QualitySettings.SetQualityLevel (PlayerPrefs.GetInt (Global.KEY_QUALITY));
 		switch (PlayerPrefs.GetInt (Global.KEY_QUALITY)) {
 		case 0:
-			txQuality.GetComponent<Text> ().text = "QUALITY: LOWEST";
+			txQuality.text = "QUALITY: LOWEST";
 			break;
 		case 1:
-			txQuality.GetComponent<Text> ().text = "QUALITY: LOW";
+			txQuality.text = "QUALITY: LOW";
 			break;
 		case 2:
 			Camera.main.GetComponent<Bloom> ().enabled = true;
-			txQuality.GetComponent<Text> ().text = "QUALITY: MEDIUM";
+			txQuality.text = "QUALITY: MEDIUM";
 			break;
 		case 3:
 			Camera.main.GetComponent<Bloom> ().enabled = true;

@@ -69,14 +69,14 @@ public class InitCanvas : MonoBehaviour
                     }
                 }
 
-                txQuality.GetComponent<Text>().text = "QUALITY: LOWEST";
+                txQuality.text = "QUALITY: LOWEST";
                 break;
             case 1:
-                txQuality.GetComponent<Text>().text = "QUALITY: LOW";
+                txQuality.text = "QUALITY: LOW";
                 break;
             case 2:
                 Camera.main.GetComponent<Bloom>().enabled = true;
-                txQuality.GetComponent<Text>().text = "QUALITY: MEDIUM";
+                txQuality.text = "QUALITY: MEDIUM";
                 break;
             case 3:
                 Camera.main.GetComponent<Bloom>().enabled = true;
@@ -95,20 +95,20 @@ public class InitCanvas : MonoBehaviour
 
         if (PlayerPrefs.GetInt("MusicSound") == 0)
         {
-            imgSound.GetComponent<Image>().color = Color.white;
+            imgSound.color = Color.white;
         }
         else if (PlayerPrefs.GetInt("MusicSound") == 1)
         {
-            imgSound.GetComponent<Image>().color = Color.black;
+            imgSound.color = Color.black;
         }
 
         if (PlayerPrefs.GetInt("MusicMusic") == 0)
         {
-            imgMusic.GetComponent<Image>().color = Color.white;
+            imgMusic.color = Color.white;
         }
         else if (PlayerPrefs.GetInt("MusicMusic") == 1)
         {
-            imgMusic.GetComponent<Image>().color = Color.black;
+            imgMusic.color = Color.black;
             // When music is set to 1, the whole fourth child of MainSound is turned off.
             GameObject.Find("MainSound").transform.GetChild(3).gameObject.SetActive(false);
         }
@@ -420,14 +420,14 @@ public class InitCanvas : MonoBehaviour
             {
                 case 1:
                     //Ground
-                    pos = GameObject.Find("Tiles").transform.GetChild(24).transform.position;
+                    pos = GameObject.Find("Tiles").transform.GetChild(24).position;
                     pos = Camera.main.WorldToScreenPoint(pos);
                     text += "1. Tap the ground";
                     stateGuild = 2;
                     break;
                 case 2:
                     //Machine gun
-                    pos = GameObject.Find("Canvas").transform.GetChild(2).GetChild(1).transform.position;
+                    pos = GameObject.Find("Canvas").transform.GetChild(2).GetChild(1).position;
                     // The pointer height is scaled by rateScreen so that it sits 200 reference
                     // units from the bottom on any screen size.
                     pos.y = Global.rateScreen * 200;
@@ -437,7 +437,7 @@ public class InitCanvas : MonoBehaviour
                     break;
                 case 3:
                     //Ground
-                    pos = GameObject.Find("Tiles").transform.GetChild(24).transform.position;
+                    pos = GameObject.Find("Tiles").transform.GetChild(24).position;
                     pos = Camera.main.WorldToScreenPoint(pos);
                     rotation.z = 180;
                     text += "3. Tap the ground";
@@ -445,7 +445,7 @@ public class InitCanvas : MonoBehaviour
                     break;
                 case 4:
                     //Upgrade tower
-                    pos = GameObject.Find("Canvas").transform.GetChild(3).GetChild(1).transform.position;
+                    pos = GameObject.Find("Canvas").transform.GetChild(3).GetChild(1).position;
                     pos.x += Global.rateScreen * 75;
                     rotation.z = 180;
                     text += "4. Upgrade tower";

@@ -109,7 +109,7 @@ public class InitMap : MonoBehaviour
         stateMoveCamera = 0;
         // mCamPosX is half the visible width of the orthographic camera, used to test where the
         // view's right edge is.
-        mCamPosX = Camera.main.GetComponent<Camera>().orthographicSize * Camera.main.GetComponent<Camera>().aspect;
+        mCamPosX = Camera.main.orthographicSize * Camera.main.aspect;
         // A map value of 0 falls back to map 1.
         if (Global.sMap == 0)
         {
