@@ -28,8 +28,7 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void PlayEnemy(int state)
     {
-        int limit = 1;
-        StartCoroutine(PlaySound(enemy[state - 1], limit));
+        StartCoroutine(PlaySound(enemy[state - 1], 1));
     }
 
     /// <summary>

@@ -40,11 +40,11 @@ public class DrapDropController : MonoBehaviour
                 AudioManager.Instance.PlayEffect(4);
                 Camera.main.GetComponent<CameraShake>().shake();
                 GameObject go = ObjectPoolerManager.Instance.explosionFlasmaPooler.GetPooledObject();
-                Vector3 u = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                Vector3 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 // The tap is projected to world space and then pinned at height 2 for the
                 // explosion.
-                u.y = 2;
-                go.transform.position = u;
+                pos.y = 2;
+                go.transform.position = pos;
                 TowerModel tm = new TowerModel();
                 tm.damage = 100000;
                 tm.level = 1;

@@ -87,9 +87,9 @@ public class Home : MonoBehaviour {
 				// a number added to the level as the score.
 				string s = PlayerPrefs.GetString (Global.KEY_SAVE + 27);
 				if(!s.Equals(string.Empty)){
-					string[] sss = s.Split (new char[]{ '@' }) [0].Split (new char[]{ '_' });
+					string[] lsInit = s.Split (new char[]{ '@' }) [0].Split (new char[]{ '_' });
 					// With level 5 and a save starting "12_", 17 is reported.
-					levelMain += int.Parse(sss[0]);
+					levelMain += int.Parse(lsInit[0]);
 				}
 				// The leaderboard UI opens whether or not the report succeeds.
 				Social.ReportScore (levelMain, leaderboardID, (bool success2) => {
@@ -103,8 +103,8 @@ public class Home : MonoBehaviour {
 			int levelMain = PlayerPrefs.GetInt (Global.KEY_LEVEL) ;
 			string s = PlayerPrefs.GetString (Global.KEY_SAVE + 27);
 			if(!s.Equals(string.Empty)){
-				string[] sss = s.Split (new char[]{ '@' }) [0].Split (new char[]{ '_' });
-				levelMain += int.Parse(sss[0]);
+				string[] lsInit = s.Split (new char[]{ '@' }) [0].Split (new char[]{ '_' });
+				levelMain += int.Parse(lsInit[0]);
 			}
 
 			Social.ReportScore (levelMain, leaderboardID, (bool success2) => {

@@ -51,21 +51,21 @@ public class InitCanvas : MonoBehaviour
         switch (PlayerPrefs.GetInt(Global.KEY_QUALITY))
         {
             case 0:
-                Transform transform = GameObject.Find("Map").transform;
-                for (int i = 0; i < transform.childCount; i++)
+                Transform tfMap = GameObject.Find("Map").transform;
+                for (int i = 0; i < tfMap.childCount; i++)
                 {
                     // The lowest quality hides these decorative groups of the map to save
                     // rendering.
-                    if (transform.GetChild(i).name.Equals("Ground")
-                        || transform.GetChild(i).name.Equals("Rock")
-                        || transform.GetChild(i).name.Equals("Tree")
-                        || transform.GetChild(i).name.Equals("Wall")
-                        || transform.GetChild(i).name.Equals("Plant")
-                        || transform.GetChild(i).name.Equals("Effect")
-                        || transform.GetChild(i).name.Equals("Floor"))
+                    if (tfMap.GetChild(i).name.Equals("Ground")
+                        || tfMap.GetChild(i).name.Equals("Rock")
+                        || tfMap.GetChild(i).name.Equals("Tree")
+                        || tfMap.GetChild(i).name.Equals("Wall")
+                        || tfMap.GetChild(i).name.Equals("Plant")
+                        || tfMap.GetChild(i).name.Equals("Effect")
+                        || tfMap.GetChild(i).name.Equals("Floor"))
                     {
                         
-                        transform.GetChild(i).gameObject.SetActive(false);
+                        tfMap.GetChild(i).gameObject.SetActive(false);
                     }
                 }
 
@@ -245,8 +245,8 @@ public class InitCanvas : MonoBehaviour
             GameObject go = Instantiate(Resources.Load(nameResource, typeof(GameObject)), pos, Quaternion.identity) as GameObject;
             go.transform.parent = parent.transform;
 
-            GameObject go1 = ObjectPoolerManager.Instance.sparksPooler.GetPooledObject();
-            go1.transform.position = pos;
+            GameObject sparks = ObjectPoolerManager.Instance.sparksPooler.GetPooledObject();
+            sparks.transform.position = pos;
             GetComponent<DrapDropController>().pnTower.SetActive(false);
 
             if (Global.sMap == 1)

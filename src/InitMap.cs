@@ -52,7 +52,7 @@ public class InitMap : MonoBehaviour
         }
         else
         {
-            Transform transform = GameObject.Find("Tiles").transform;
+            Transform tfTiles = GameObject.Find("Tiles").transform;
             // A save holds three sections split by '@': "wave_health_coins", then towers, then
             // enemies, and each record ends with '*'.
             string[] lsInit = data.Split(new char[] { '@' })[0].Split(new char[] { '_' });
@@ -72,7 +72,7 @@ public class InitMap : MonoBehaviour
                     string[] lsTowerItem = lsTower[i].Split(new char[] { '_' });
                     // The tower record is tileIndex_state_level, and the tower is rebuilt for free
                     // on that tile.
-                    GetComponent<InitCanvas>().initTower(true, transform.GetChild(int.Parse(lsTowerItem[0])).gameObject, int.Parse(lsTowerItem[1]), int.Parse(lsTowerItem[2]));
+                    GetComponent<InitCanvas>().initTower(true, tfTiles.GetChild(int.Parse(lsTowerItem[0])).gameObject, int.Parse(lsTowerItem[1]), int.Parse(lsTowerItem[2]));
                 }
             }
 
@@ -434,15 +434,15 @@ public class InitMap : MonoBehaviour
             //Wave
             data += Global.sCurWave + "_" + Global.sHeath + "_" + Global.sPrice + "@";
             //Tower
-            Transform transform = GameObject.Find("Tiles").transform;
-            for (int i = 0; i < transform.childCount; i++)
+            Transform tfTiles = GameObject.Find("Tiles").transform;
+            for (int i = 0; i < tfTiles.childCount; i++)
             {
-                if (transform.GetChild(i).childCount > 0)
+                if (tfTiles.GetChild(i).childCount > 0)
                 {
                     // Only tiles on the TowerBase layer that have a child are saved as towers.
-                    if (transform.GetChild(i).gameObject.layer.Equals(LayerMask.NameToLayer("TowerBase")))
+                    if (tfTiles.GetChild(i).gameObject.layer.Equals(LayerMask.NameToLayer("TowerBase")))
                     {
-                        TowerModel mTower = transform.GetChild(i).GetChild(0).GetChild(1).GetComponent<TowerRange>().mModel;
+                        TowerModel mTower = tfTiles.GetChild(i).GetChild(0).GetChild(1).GetComponent<TowerRange>().mModel;
                         data += i + "_" + mTower.state + "_" + mTower.level + "*";
                     }
                 }
@@ -450,11 +450,11 @@ public class InitMap : MonoBehaviour
 
             data += "@";
             //Enemy
-            List<GameObject> transformEnemies = ValriroUtil.Listchild(GameObject.Find("Enemy"));
-            for (int i = 0; i < transformEnemies.Count; i++)
+            List<GameObject> enemies = ValriroUtil.Listchild(GameObject.Find("Enemy"));
+            for (int i = 0; i < enemies.Count; i++)
             {
-                EnemyModel mTower = transformEnemies[i].GetComponent<EnemyMeme>().mModel;
-                data += mTower.state + "_" + mTower.line + "_" + mTower.curHeath + "_" + 1 + "_" + transformEnemies[i].transform.position.x + "_" + transformEnemies[i].transform.position.z + "*";
+                EnemyModel mEnemy = enemies[i].GetComponent<EnemyMeme>().mModel;
+                data += mEnemy.state + "_" + mEnemy.line + "_" + mEnemy.curHeath + "_" + 1 + "_" + enemies[i].transform.position.x + "_" + enemies[i].transform.position.z + "*";
             }
             PlayerPrefs.SetString(Global.KEY_SAVE + Global.sMap.ToString(), data);
         }

@@ -170,7 +170,7 @@ public class PointerListener: MonoBehaviour, IPointerUpHandler, IPointerDownHand
 				PlayerPrefs.SetInt (Global.KEY_DIAMOND, PlayerPrefs.GetInt (Global.KEY_DIAMOND) - 300);
 				Global.sHeath = 20;
 				GameObject.Find ("Script").GetComponent<InitCanvas> ().updatePrice (2);
-				disableEnemies2 ();
+				disableEnemiesAtOnce ();
 				eventData.selectedObject.transform.parent.gameObject.SetActive (false);
 				GameObject.Find ("Script").GetComponent<InitMap> ().intSaveData ();
 			} else {
@@ -240,7 +240,7 @@ public class PointerListener: MonoBehaviour, IPointerUpHandler, IPointerDownHand
 	/// <summary>
 	/// The revive uses this version because everything must be cleared in the same frame.
 	/// </summary>
-	void disableEnemies2(){
+	void disableEnemiesAtOnce(){
 		AudioManager.Instance.PlayEffect (1);
 		Camera.main.GetComponent<CameraShake> ().shake ();
 		List<GameObject> fGos = ValriroUtil.Listchild (GameObject.Find ("Enemy"));
