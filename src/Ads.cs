@@ -40,7 +40,6 @@ public class Ads
 		if (bannerView != null) 
 		{
 			bannerView.Show();
-		}else{
 		}
 	}
 
@@ -51,7 +50,6 @@ public class Ads
 	{
 		if (bannerView != null) {
 			bannerView.Hide();
-		} else {
 		}
 	}
 

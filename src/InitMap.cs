@@ -283,14 +283,9 @@ public class InitMap : MonoBehaviour
     {
         // The very first group of the game spawns at once, and every later group waits for its own
         // delay first.
-        if (Global.sCurWave == 0 && mGroupEnemies == 0)
-        {
-
-        }
-        else
+        if (Global.sCurWave != 0 || mGroupEnemies != 0)
         {
             yield return new WaitForSeconds(fWave.enemies[mGroupEnemies].time);
-
         }
 
         if (mGroupEnemies == 0)
