@@ -181,13 +181,13 @@ public class AudioManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Capped variant: skips playing when isAudioExit reports the limit for this clip name is
+    /// Capped variant: skips playing when isAudioExist reports the limit for this clip name is
     /// already reached.
     /// </summary>
     IEnumerator PlaySound(AudioClip clip, int limit)
     {
 
-        if (PlayerPrefs.GetInt("MusicSound") == 0 && ObjectPoolerManager.Instance.soundPooler != null && !ValriroUtil.isAudioExit(clip.name, limit))
+        if (PlayerPrefs.GetInt("MusicSound") == 0 && ObjectPoolerManager.Instance.soundPooler != null && !ValriroUtil.isAudioExist(clip.name, limit))
         {
             GameObject go = ObjectPoolerManager.Instance.soundPooler.GetPooledObject();
             go.SetActive(true);

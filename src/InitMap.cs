@@ -322,7 +322,7 @@ public class InitMap : MonoBehaviour
             GetComponent<InitCanvas>().updatePrice(1);
             // The save is written at the start of each wave, before the wave bonus is added, so
             // resuming gives that bonus again.
-            intSaveData();
+            saveData();
 
             if (Global.sCurWave > 0)
             {
@@ -419,7 +419,7 @@ public class InitMap : MonoBehaviour
         }
     }
 
-    public void intSaveData()
+    public void saveData()
     {
         // Wave 0 is never saved, so quitting during it starts the level over; a won level is not
         // saved either, so it is not resumed.

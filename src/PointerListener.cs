@@ -172,7 +172,7 @@ public class PointerListener: MonoBehaviour, IPointerUpHandler, IPointerDownHand
 				GameObject.Find ("Script").GetComponent<InitCanvas> ().updatePrice (2);
 				disableEnemiesAtOnce ();
 				eventData.selectedObject.transform.parent.gameObject.SetActive (false);
-				GameObject.Find ("Script").GetComponent<InitMap> ().intSaveData ();
+				GameObject.Find ("Script").GetComponent<InitMap> ().saveData ();
 			} else {
 				Global.isPressed = true;
 				AudioManager.Instance.PlayGError ();

@@ -19,7 +19,7 @@ public class ValriroUtil
     /// <summary>
     /// True when limit sound objects in use already play the clip of that name.
     /// </summary>
-    public static bool isAudioExit(string name, int limit)
+    public static bool isAudioExist(string name, int limit)
     {
         int count = 0;
         foreach (GameObject go in Listchild(ObjectPoolerManager.Instance.soundPooler.gameObject))

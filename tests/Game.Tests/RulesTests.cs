@@ -61,11 +61,11 @@ public class RulesTests
         Play.load("Home");
         ObjectPooler pooler = ObjectPoolerManager.Instance.soundPooler;
         pooler.GetPooledObject().name = "t1";
-        Assert.False(ValriroUtil.isAudioExit("t1", 2));
+        Assert.False(ValriroUtil.isAudioExist("t1", 2));
         GameObject second = pooler.GetPooledObject();
         second.name = "t1";
-        Assert.True(ValriroUtil.isAudioExit("t1", 2));
+        Assert.True(ValriroUtil.isAudioExist("t1", 2));
         second.SetActive(false);
-        Assert.False(ValriroUtil.isAudioExit("t1", 2));
+        Assert.False(ValriroUtil.isAudioExist("t1", 2));
     }
 }
